@@ -19,8 +19,7 @@ namespace SatinCommon
 
         public static  void WriteLog(String message)
         {
-            // hh is the 12-hour clock with no AM/PM marker.
-            string now = DateTime.Now.ToString("yyyy/MM/dd hh:mm:ss");
+            string now = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
             string message_with_date = now + " " + message;
             StreamWriter f=null;
             // A relative name resolves against the working directory. On failure the log
@@ -34,11 +33,11 @@ namespace SatinCommon
             {
                 try
                 {
-                    f = new StreamWriter(File.Open(getExecutablePath()+"\\log\\" + logfilename, System.IO.FileMode.Append));
+                    f = new StreamWriter(File.Open(Path.Combine(getExecutablePath(), "log", logfilename), System.IO.FileMode.Append));
                 }
                 catch
                 {
-                    f = new StreamWriter(File.Open(getExecutablePath()+"\\" + logfilename, System.IO.FileMode.Append));
+                    f = new StreamWriter(File.Open(Path.Combine(getExecutablePath(), logfilename), System.IO.FileMode.Append));
                 }
             }
             f.WriteLine(message_with_date);
@@ -52,8 +51,8 @@ namespace SatinCommon
             int iPos;
 
             sLongFileName = System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName;
-            iPos = sLongFileName.LastIndexOf('\\');
-            // The result has no trailing backslash, so callers append "\\" themselves.
+            iPos = sLongFileName.LastIndexOf(Path.DirectorySeparatorChar);
+            // The result has no trailing separator, so callers join it with Path.Combine.
             return sLongFileName.Substring(0, iPos);
         }
 

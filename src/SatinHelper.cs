@@ -58,11 +58,9 @@ namespace SatinCommon
 
         public static StreamReader openInputFile(string filename)
         {
-            StreamReader f;
             try
             {
-                f = new StreamReader(filename);
-                return f;
+                return new StreamReader(filename);
             }
             catch
             {
